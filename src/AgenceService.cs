@@ -1,0 +1,7 @@
+using Dravotra.Communs.Abstractions.IServices;
+
+namespace Dravotra.Communs.Front.Services;
+
+public partial class AgenceService : IAgenceService
+{
+}
