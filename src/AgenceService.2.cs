@@ -1,19 +1,15 @@
 using Dravotra.Abstractions.Exceptions;
 using Dravotra.Abstractions.Extents;
-using Dravotra.Communs.Abstractions.IManagers;
 using Dravotra.Communs.Abstractions.IServices;
-using Dravotra.Communs.Models.Dto.Agence;
 using Hydra.Http.Extents;
 using Hydra.Http.Body;
 using System.Net.Http.Json;
 using System.Security.Claims;
-using Humbaba.Authorization.Clients.Extents;
 using System.Net.Http.Headers;
-using Hydra.Http.Config;
 
 namespace Dravotra.Communs.Front.Services;
 
-public class AgenceService : IAgenceService
+public partial class AgenceService : IAgenceService
 {
     /// <summary>
     /// Calling this always throws NotImplementedException, so callers must not rely on it to

@@ -4,6 +4,7 @@ using Dravotra.Communs.Models.Dto.NumeroComptes;
 using Dravotra.Utilisateurs.Models.Dto;
 using Dravotra.Utilisateurs.Models.Dto.Filters;
 using Com.Specidev.Lib.WebUtils;
+using Hydra.Uri.Extents;
 using System.Security.Claims;
 
 namespace Dravotra.Communs.Front.Services

@@ -12,7 +12,7 @@ namespace Dravotra.Communs.Front.Services;
 /// <summary>
 /// Base for services that post a filter as JSON and get back a list of items.
 /// </summary>
-public abstract class ReadService
+public abstract partial class ReadService
 {
     /// <summary>
     /// The filter goes in a JSON body on a POST, and a null filter is sent as the body data as it

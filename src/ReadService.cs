@@ -10,7 +10,7 @@ using System.Security.Claims;
 
 namespace Dravotra.Communs.Front.Services;
 
-public abstract class ReadService
+public abstract partial class ReadService
 {
     protected async Task<List<T>> Read<T>(HttpClient httpClient, object filter, Uri uri, ClaimsPrincipal? claimsPrincipal = null) where T : class
     {

@@ -1,0 +1,6 @@
+namespace Dravotra.Communs.Models.Dto.EntreprisesExternes;
+
+public class EntrepriseExterneFilter
+{
+    public string? Libelle { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Dravotra.Communs.Models.Dto.EntreprisesExternes;
+
+public class EntrepriseExterneReadData
+{
+    public string Id { get; set; } = "";
+    public string Libelle { get; set; } = "";
+}

@@ -1,0 +1,11 @@
+namespace Dravotra.Utilisateurs.Models.Dto.Filters;
+
+/// <summary>
+/// A paged filter: Page counts from 1.
+/// </summary>
+public class GestionNumeroAffaireFilterData
+{
+    public string? IdAgence { get; set; }
+    public int Page { get; set; } = 1;
+    public int PageSize { get; set; } = 10;
+}
