@@ -1,0 +1,69 @@
+/*
+ * Starts the server stand-in in this process on a free loopback port, with the tests' own records,
+ * and points the library at it as a host would. It records each request the server receives.
+ */
+using System.Security.Claims;
+using Dravotra.Communs.Front;
+using Dravotra.Server.Stub;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Components;
+
+namespace Dravotra.Communs.Front.Tests;
+
+public record ReceivedRequest(string Method, string Path, string Query, string Token);
+
+public sealed class ServerFixture : IAsyncLifetime
+{
+    private WebApplication? _server;
+    private readonly List<ReceivedRequest> _requests = new();
+
+    public HttpClient HttpClient { get; } = new();
+
+    public NavigationManager Navigation { get; private set; } = null!;
+
+    public async Task InitializeAsync()
+    {
+        string data = Path.GetTempFileName();
+        await File.WriteAllTextAsync(data, SeedData.Json);
+        _server = DravotraServer.Build(["--urls", "http://127.0.0.1:0", "--data", data, "--Logging:LogLevel:Default=Warning"]);
+        _server.Use(async (context, next) =>
+        {
+            lock (_requests)
+                _requests.Add(new(context.Request.Method, context.Request.Path, context.Request.QueryString.Value ?? "", context.Request.Headers["token"].ToString()));
+            await next();
+        });
+        await _server.StartAsync();
+        string baseUri = _server.Urls.First() + "/";
+        DravotraCommunsConfig.ServerBaseUri = baseUri;
+        Navigation = new HostNavigationManager(baseUri);
+    }
+
+    public async Task DisposeAsync()
+    {
+        if (_server is not null)
+            await _server.DisposeAsync();
+    }
+
+    public int RequestCount
+    {
+        get { lock (_requests) return _requests.Count; }
+    }
+
+    public ReceivedRequest LastRequest
+    {
+        get { lock (_requests) return _requests[^1]; }
+    }
+
+    public static ClaimsPrincipal Principal(params string[] roles) =>
+        new(new ClaimsIdentity(roles.Select(r => new Claim(ClaimTypes.Role, r)).Append(new Claim(ClaimTypes.NameIdentifier, "jeton-42")), "tests"));
+
+    private sealed class HostNavigationManager : NavigationManager
+    {
+        public HostNavigationManager(string baseUri) => Initialize(baseUri, baseUri);
+    }
+}
+
+[CollectionDefinition("Server")]
+public class ServerCollection : ICollectionFixture<ServerFixture>
+{
+}
