@@ -65,7 +65,7 @@ public class RecordStore
         var found = Named(request, collection, idKey);
         lock (_collections)
             Collection(collection).RemoveAll(found.Contains);
-        return found.Count == 0 ? NotFound($"{collection} {request.Query[idKey]}") : Results.Ok();
+        return found.OkOrNotFound($"{collection} {request.Query[idKey]}");
     }
 
     /// <summary>Sets Etat, from the query's etat, on the record that the query names.</summary>
@@ -75,7 +75,7 @@ public class RecordStore
         bool etat = bool.Parse(request.Query["etat"].ToString());
         lock (_collections)
             found.ForEach(r => r[PropertyName(r, "Etat") ?? "Etat"] = etat);
-        return found.Count == 0 ? NotFound($"{collection} {request.Query[idKey]}") : Results.Ok();
+        return found.OkOrNotFound($"{collection} {request.Query[idKey]}");
     }
 
     /// <summary>Sets the posted fields on the user whose Identifiant the body's UserIdentifiant gives.</summary>
@@ -90,7 +90,7 @@ public class RecordStore
                 foreach (var (name, value) in data.Where(p => PropertyName(data, "UserIdentifiant") != p.Key))
                     user[PropertyName(user, name) ?? name] = value?.DeepClone();
         }
-        return found.Count == 0 ? NotFound($"User {identifiant}") : Results.Ok();
+        return found.OkOrNotFound($"User {identifiant}");
     }
 
     /// <summary>A select list, Value = key and Text = Libelle, of the records that the query matches.</summary>
@@ -147,7 +147,7 @@ public class RecordStore
 
     private List<JsonObject> Matching(string collection, IEnumerable<(string Name, string? Value)> criteria)
     {
-        var used = criteria.Where(c => !string.IsNullOrEmpty(c.Value) && c.Name is not ("Page" or "page" or "PageSize" or "pageSize")).ToList();
+        var used = criteria.Where(c => !string.IsNullOrEmpty(c.Value) && !c.Name.Equals("Page", StringComparison.OrdinalIgnoreCase) && !c.Name.Equals("PageSize", StringComparison.OrdinalIgnoreCase)).ToList();
         lock (_collections)
             return Collection(collection).Where(r => used.All(c =>
                 PropertyName(r, c.Name) is not { } property || string.Equals(Text(r[property]), c.Value, StringComparison.OrdinalIgnoreCase))).ToList();
@@ -169,12 +169,16 @@ public class RecordStore
 
     private static async Task<JsonObject> ReadBody(HttpRequest request) =>
         request.HasJsonContentType() ? await request.ReadFromJsonAsync<JsonObject>() ?? new JsonObject() : new JsonObject();
-
-    private static IResult NotFound(string what) => Results.NotFound($"{what} was not found.");
 }
 
+/// <summary>What a route answers for the records it found: 404 with a message when none.</summary>
 public static class RecordResults
 {
     public static IResult OneOrNotFound(this List<JsonObject> found, string what) =>
-        found.Count > 0 ? Results.Ok(found[0]) : Results.NotFound($"{what} was not found.");
+        found.Count > 0 ? Results.Ok(found[0]) : NotFound(what);
+
+    public static IResult OkOrNotFound(this List<JsonObject> found, string what) =>
+        found.Count > 0 ? Results.Ok() : NotFound(what);
+
+    private static IResult NotFound(string what) => Results.NotFound($"{what} was not found.");
 }
