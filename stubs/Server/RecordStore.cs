@@ -23,14 +23,14 @@ public class RecordStore
     public async Task<IResult> Read(HttpRequest request, string collection)
     {
         var filter = await ReadBody(request);
-        return Results.Ok(Matching(collection, filter.Select(p => (p.Key, Text(p.Value)))));
+        return Results.Ok(Matching(collection, Criteria(filter)));
     }
 
     /// <summary>The page (from 1) of the records that match the posted filter, with their total.</summary>
     public async Task<IResult> Page(HttpRequest request, string collection)
     {
         var filter = await ReadBody(request);
-        var found = Matching(collection, filter.Select(p => (p.Key, Text(p.Value))));
+        var found = Matching(collection, Criteria(filter));
         int page = int.TryParse(Text(filter, "Page"), out int p) ? p : 1;
         int pageSize = int.TryParse(Text(filter, "PageSize"), out int s) ? s : found.Count;
         return Results.Ok(new { Items = found.Skip((page - 1) * pageSize).Take(pageSize), TotalCount = found.Count });
@@ -45,12 +45,12 @@ public class RecordStore
     {
         var record = await ReadBody(request);
         foreach (var (name, value) in request.Query)
-            record[PropertyName(record, name) ?? char.ToUpperInvariant(name[0]) + name[1..]] = value.ToString();
+            Set(record, char.ToUpperInvariant(name[0]) + name[1..], value.ToString());
         if (external)
             record["External"] = true;
         string key = KeyName(collection);
         string id = Text(record, key) is { Length: > 0 } given ? given : Guid.NewGuid().ToString("N");
-        record[PropertyName(record, key) ?? key] = id;
+        Set(record, key, id);
         lock (_collections)
         {
             var records = Collection(collection);
@@ -74,7 +74,7 @@ public class RecordStore
         var found = Named(request, collection, idKey);
         bool etat = bool.Parse(request.Query["etat"].ToString());
         lock (_collections)
-            found.ForEach(r => r[PropertyName(r, "Etat") ?? "Etat"] = etat);
+            found.ForEach(r => Set(r, "Etat", etat));
         return found.OkOrNotFound($"{collection} {request.Query[idKey]}");
     }
 
@@ -83,12 +83,13 @@ public class RecordStore
     {
         var data = await ReadBody(request);
         string? identifiant = Text(data, "UserIdentifiant");
+        string? identifiantName = PropertyName(data, "UserIdentifiant");
         var found = Matching("User", [("Identifiant", identifiant)]);
         lock (_collections)
         {
             foreach (var user in found)
-                foreach (var (name, value) in data.Where(p => PropertyName(data, "UserIdentifiant") != p.Key))
-                    user[PropertyName(user, name) ?? name] = value?.DeepClone();
+                foreach (var (name, value) in data.Where(p => p.Key != identifiantName))
+                    Set(user, name, value?.DeepClone());
         }
         return found.OkOrNotFound($"User {identifiant}");
     }
@@ -97,7 +98,7 @@ public class RecordStore
     public IResult Select(HttpRequest request, string collection)
     {
         string key = KeyName(collection);
-        var found = Matching(collection, request.Query.Select(q => (q.Key, (string?)q.Value.ToString())));
+        var found = Matching(collection, Criteria(request.Query));
         return Results.Ok(found.Select(r => new { Value = Text(r, key), Text = Text(r, "Libelle") }));
     }
 
@@ -132,6 +133,16 @@ public class RecordStore
     private static JsonNode? Value(JsonObject record, string name) =>
         PropertyName(record, name) is { } property ? record[property] : null;
 
+    /// <summary>Sets a field under the record's own name for it, else under the name given.</summary>
+    private static void Set(JsonObject record, string name, JsonNode? value) =>
+        record[PropertyName(record, name) ?? name] = value;
+
+    private static IEnumerable<(string Name, string? Value)> Criteria(JsonObject filter) =>
+        filter.Select(p => (p.Key, Text(p.Value)));
+
+    private static IEnumerable<(string Name, string? Value)> Criteria(IQueryCollection query) =>
+        query.Select(q => (q.Key, (string?)q.Value.ToString()));
+
     private static string? PropertyName(JsonObject record, string name) =>
         record.Select(p => p.Key).FirstOrDefault(k => Normalize(k) == Normalize(name));
 
@@ -158,7 +169,7 @@ public class RecordStore
     /// state a toggle sets, not a selector.
     /// </summary>
     private List<JsonObject> Named(HttpRequest request, string collection, string idKey) =>
-        Matching(collection, request.Query.Where(q => q.Key != "etat").Select(q => (q.Key == idKey ? KeyName(collection) : q.Key, (string?)q.Value.ToString())));
+        Matching(collection, Criteria(request.Query).Where(c => c.Name != "etat").Select(c => (c.Name == idKey ? KeyName(collection) : c.Name, c.Value)));
 
     private List<JsonObject> Collection(string collection)
     {
