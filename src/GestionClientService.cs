@@ -2,8 +2,9 @@
  * Sends client management requests to the Server/GestionClient controller: add or update, delete,
  * single fetch, paged listing and filtered reads. ReadClients is the only method that accepts a
  * claims principal; the others throw NotSupportedException before any request is built when one is
- * given. Write calls discard the response without checking its status.
+ * given. A status outside 2xx throws NotCode200Exception.
  */
+using Dravotra.Abstractions.Extents;
 using Dravotra.Communs.Abstractions.IServices;
 using Dravotra.Communs.Models.Dto.Clients;
 using Dravotra.Communs.Models.Dto.Services;
@@ -50,7 +51,7 @@ public class GestionClientService : ReadService, IGestionClientService
             .SetUrlParameters(urlParameters)
             .SetBody(body);
 
-        _ = await _httpClient.SendAsync(builder.Build());
+        _ = await _httpClient.SendAsync(builder.Build()).EnsureCode200();
     }
 
     public async Task DeleteClient(string idClient, string idAgence, ClaimsPrincipal? claims = null)
@@ -70,7 +71,7 @@ public class GestionClientService : ReadService, IGestionClientService
             .SetMethod(HttpMethod.Delete)
             .SetUrlParameters(urlParameters);;
 
-        _ = await _httpClient.SendAsync(builder.Build());
+        _ = await _httpClient.SendAsync(builder.Build()).EnsureCode200();
     }
 
     /// <summary>
@@ -100,7 +101,7 @@ public class GestionClientService : ReadService, IGestionClientService
 
         // Both awaits are needed: the first waits for the response, the second for the JSON to be
         // parsed into the paged container.
-        return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<ApiPaginationContainer<GestionClientViewModel>>();
+        return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<ApiPaginationContainer<GestionClientViewModel>>();
     }
 
     public async Task<EditClientData> GetClient(string idClient, string idAgence, ClaimsPrincipal? claims = null)
@@ -121,7 +122,7 @@ public class GestionClientService : ReadService, IGestionClientService
             .SetMethod(HttpMethod.Get)
             .SetUrlParameters(urlParameters);
 
-        return await (await _httpClient.SendAsync(builder.Build())).ReadJsonContent<EditClientData>();
+        return await (await _httpClient.SendAsync(builder.Build()).EnsureCode200()).ReadJsonContent<EditClientData>();
     }
 
     /// <summary>

@@ -3,8 +3,9 @@
  * URL lookup and edits. Unlike the sibling services, it takes its base address from the Blazor
  * NavigationManager's BaseUri instead of DravotraCommunsConfig, so requests go to the host the app
  * was loaded from. Methods that take a claims principal throw NotSupportedException when one is
- * given, and the write calls discard the server's response.
+ * given, and a status outside 2xx throws NotCode200Exception.
  */
+using Dravotra.Abstractions.Extents;
 using Dravotra.Communs.Abstractions.IServices;
 using Dravotra.Communs.Models.Dto.InfoTools;
 using Dravotra.Communs.Models.Dto.Services;
@@ -49,7 +50,7 @@ public class GestionInfoToolService : IGestionInfoToolService
 
         // The outer await yields the HttpResponseMessage and the inner one the parsed
         // ApiPaginationContainer.
-        return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<ApiPaginationContainer<GestionInfoToolData>>();
+        return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<ApiPaginationContainer<GestionInfoToolData>>();
 
     }
 
@@ -72,7 +73,7 @@ public class GestionInfoToolService : IGestionInfoToolService
             .SetMethod(HttpMethod.Post)
             .SetUrlParameters(urlParameters);
 
-       _ = await _httpClient.SendAsync(builder.Build());
+       _ = await _httpClient.SendAsync(builder.Build()).EnsureCode200();
     }
 
     /// <summary>
@@ -86,7 +87,7 @@ public class GestionInfoToolService : IGestionInfoToolService
             .SetUrl(uri)
             .SetMethod(HttpMethod.Get);
 
-        return await (await _httpClient.SendAsync(builder.Build())).ReadJsonContent<IEnumerable<LogoutInfoToolData>>();
+        return await (await _httpClient.SendAsync(builder.Build()).EnsureCode200()).ReadJsonContent<IEnumerable<LogoutInfoToolData>>();
     }
 
     public async Task UpdateInfoTool(GestionInfoToolData data, ClaimsPrincipal? claims = null)
@@ -105,7 +106,7 @@ public class GestionInfoToolService : IGestionInfoToolService
             .SetMethod(HttpMethod.Post)
             .SetBody(body);
 
-        _ = await _httpClient.SendAsync(builder.Build());
+        _ = await _httpClient.SendAsync(builder.Build()).EnsureCode200();
     }
 
     /// <summary>

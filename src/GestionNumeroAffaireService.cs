@@ -3,9 +3,10 @@
  * reads, fetching edit data, add or update, external add and delete. It also supplies select lists
  * of services and dashboards for an agency. Each method takes its route from GetBasePathController
  * and sends either a JSON body, for filters and edit data, or URL parameters, for ids. Supplying a
- * principal never throws here, unlike the client and info tool services, and the write calls do
- * not inspect responses.
+ * principal never throws here, unlike the client and info tool services, and a status outside 2xx
+ * throws NotCode200Exception.
  */
+using Dravotra.Abstractions.Extents;
 using Dravotra.Communs.Abstractions.IServices;
 using Dravotra.Communs.Models.Dto.NumeroAffaires;
 using Dravotra.Communs.Models.Dto.Services;
@@ -44,7 +45,7 @@ namespace Dravotra.Communs.Front.Services
 
             // One await gets the response and the second parses it into the paged container of
             // view models.
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<ApiPaginationContainer<GestionNumeroAffaireViewModel>>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<ApiPaginationContainer<GestionNumeroAffaireViewModel>>();
         }
 
         public async Task<IEnumerable<SelectData<string>>> GetServiceSelectDatasByAgence(string agenceId)
@@ -62,7 +63,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Post);
 
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<IEnumerable<SelectData<string>>>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<IEnumerable<SelectData<string>>>();
         }
 
         /// <summary>
@@ -81,7 +82,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Post);
 
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<IEnumerable<SelectData<string>>>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<IEnumerable<SelectData<string>>>();
         }
         /// <summary>
         /// Filtered list read routed through ReadService.Read, which posts the filter as JSON and
@@ -109,7 +110,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Get);
 
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<EditNumeroAffaireData>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<EditNumeroAffaireData>();
         }
 
         public async Task<CRUDResult> AddOrUpdateNumeroAffaire(EditNumeroAffaireData data, ClaimsPrincipal? claimsPrincipal = null)
@@ -125,9 +126,9 @@ namespace Dravotra.Communs.Front.Services
                 .SetMethod(HttpMethod.Post)
                 .SetBody(body);
 
-            // CRUDResult.Success() is returned once the request completes, without reading the
-            // response, so the result does not reflect the server's status.
-            _ = await _httpClient.SendAsync(requestBuilder.Build());
+            // CRUDResult.Success() is returned once the server has taken the request; a refusal
+            // throws NotCode200Exception instead.
+            _ = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
             return CRUDResult.Success();
         }
 
@@ -147,7 +148,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetMethod(HttpMethod.Post)
                 .SetBody(body);
 
-            _ = await _httpClient.SendAsync(requestBuilder.Build());
+            _ = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
         }
 
         public async Task DeleteNumeroAffaire(string idNumeroAffaire, ClaimsPrincipal? claimsPrincipal = null)
@@ -165,7 +166,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Delete);
 
-            _ = await _httpClient.SendAsync(requestBuilder.Build());
+            _ = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
         }
 
         /// <summary>

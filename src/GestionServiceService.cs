@@ -3,8 +3,8 @@
  * reads, delegation amount info, user select lists by agency or department, a disabled-state check
  * and state toggling. Routes come from GetBasePathController on the configured base address. Ids
  * go as URL parameters and filter or form data as JSON bodies. Only GetMontantDelegationInfo and
- * ReadServices attach headers built from a claims principal, and the write calls discard the
- * response without checking its status.
+ * ReadServices attach headers built from a claims principal, and a status outside 2xx throws
+ * NotCode200Exception.
  */
 using Dravotra.Abstractions.Extents;
 using Dravotra.Communs.Abstractions.IServices;
@@ -43,7 +43,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetMethod(HttpMethod.Post)
                 .SetBody(body);
 
-            _ = await _httpClient.SendAsync(requestBuilder.Build());
+            _ = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
         }
 
         public async Task DeleteService(string idService, ClaimsPrincipal? claimsPrincipal = null)
@@ -61,7 +61,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Delete);
 
-            _ = await _httpClient.SendAsync(requestBuilder.Build());
+            _ = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace Dravotra.Communs.Front.Services
                 requestBuilder.SetHeaders(claimsPrincipal.GenerateHeaders());
             }
 
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<MontantDelegationInfo>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<MontantDelegationInfo>();
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Get);
 
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<IEnumerable<SelectData<string>>>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<IEnumerable<SelectData<string>>>();
         }
 
         public async Task<IEnumerable<SelectData<string>>> GetUserByService(string serviceId, string? agenceId = null)
@@ -133,7 +133,7 @@ namespace Dravotra.Communs.Front.Services
                 .SetUrlParameters(urlParameters)
                 .SetMethod(HttpMethod.Get);
 
-            return await (await _httpClient.SendAsync(requestBuilder.Build())).ReadJsonContent<IEnumerable<SelectData<string>>>();
+            return await (await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200()).ReadJsonContent<IEnumerable<SelectData<string>>>();
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Dravotra.Communs.Front.Services
                  .AddUrlParameters(nameof(idService), idService)
                  .AddUrlParameters(nameof(idAgence), idAgence);
 
-            return await(await _httpClient.SendAsync(builder.Build())).ReadJsonContent<InfoDisabledService>();
+            return await(await _httpClient.SendAsync(builder.Build()).EnsureCode200()).ReadJsonContent<InfoDisabledService>();
         }
 
         public async Task ToggleEtat(bool etat, string idService, string idAgence)
@@ -169,7 +169,7 @@ namespace Dravotra.Communs.Front.Services
                 .AddUrlParameters(nameof(idService), idService)
                 .AddUrlParameters(nameof(idAgence), idAgence);
 
-            _ = await _httpClient.SendAsync(builder.Build());
+            _ = await _httpClient.SendAsync(builder.Build()).EnsureCode200();
         }
 
         /// <summary>

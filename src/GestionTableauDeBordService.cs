@@ -2,10 +2,12 @@
  * Sends dashboard requests from the front end to the server's TableauDeBord controller and returns
  * the decoded JSON replies. Each public method builds an action address from GetBasePathController
  * plus an action name. It then attaches a JSON body or query parameters with the Hydra request
- * builder and sends the request through the injected HttpClient. Listing is handed to the
+ * builder and sends the request through the injected HttpClient; a status outside 2xx throws
+ * NotCode200Exception. Listing is handed to the
  * inherited Read helper with a filter and the caller's principal. The select-data lookups check
  * agenceId before any network call, so a blank branch id fails locally.
  */
+using Dravotra.Abstractions.Extents;
 using Dravotra.Communs.Models.Dto.TableauxDeBord;
 using Hydra.Http;
 using Hydra.Http.Body;
@@ -37,7 +39,7 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     IBody body = new JsonBody() { Data = data };
 
     var request = RequestBuilder.Create().SetBody(body).SetMethod(HttpMethod.Post).SetUrl(uri);
-    await _httpClient.SendAsync(request.Build(), default);
+    await _httpClient.SendAsync(request.Build(), default).EnsureCode200();
   }
 
   public async Task DeleteTableauDeBord(string idTableauDeBord, ClaimsPrincipal? claimsPrincipal = null)
@@ -52,13 +54,13 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     };
 
     var request = RequestBuilder.Create().SetMethod(HttpMethod.Delete).SetUrl(uri).AddUrlParameters(dic);
-    await _httpClient.SendAsync(request.Build());
+    await _httpClient.SendAsync(request.Build()).EnsureCode200();
   }
 
   public async Task<InfoToggleTdB> GetCheckToggleInfo(string idTdb, string idAgence)
   {
     var request = RequestBuilder.Create().SetUrl(UriExtent.Combine(GetBasePathController(), false, "GetCheckToggleInfo")).AddUrlParameters("idTdb", idTdb).AddUrlParameters("idAgence", idAgence);
-    var response = await _httpClient.SendAsync(request.Build());
+    var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<InfoToggleTdB>();
   }
 
@@ -83,7 +85,7 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     };
 
     var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(dic);
-    var response = await _httpClient.SendAsync(request.Build());
+    var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<IEnumerable<SelectData<string>>>();
   }
 
@@ -102,7 +104,7 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     };
 
     var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(dic);
-    var response = await _httpClient.SendAsync(request.Build());
+    var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<IEnumerable<SelectData<string>>>();
   }
 
@@ -125,7 +127,7 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     };
 
     var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(dic);
-    var response = await _httpClient.SendAsync(request.Build());
+    var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<IEnumerable<SelectData<string>>>();
   }
 
@@ -143,7 +145,7 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     // bool.ToString gives True or False, so etat reaches the server as etat=True or etat=False,
     // alongside idTdb and idAgence, in a PATCH request.
     var request = RequestBuilder.Create().SetMethod(HttpMethod.Patch).SetUrl(UriExtent.Combine(GetBasePathController(), false, "ToggleEtat")).AddUrlParameters("etat", etat.ToString()).AddUrlParameters("idTdb", idTdb).AddUrlParameters("idAgence", idAgence);
-    await _httpClient.SendAsync(request.Build());
+    await _httpClient.SendAsync(request.Build()).EnsureCode200();
   }
 
   private Uri GetBasePathController()

@@ -19,8 +19,7 @@ namespace Dravotra.Communs.Front.Services;
 public class GestionUserService : ReadService, IUserService
 {
   /// <summary>
-  /// Injected client; only ReadUsers goes through it, while the other calls send with a freshly
-  /// created HttpClient.
+  /// Injected client, which every call goes through.
   /// </summary>
   private HttpClient _httpClient;
 
@@ -56,7 +55,7 @@ public class GestionUserService : ReadService, IUserService
     {
       requestBuilder.SetHeaders(claimsPrincipal.GenerateHeaders());
     }
-    var response = await new HttpClient().SendAsync(requestBuilder.Build());
+    var response = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
   }
 
   public async Task UpdateUserPhoneNumber(string identifiant, string phoneNumber, string agenceId, ClaimsPrincipal? claimsPrincipal = null)
@@ -77,7 +76,7 @@ public class GestionUserService : ReadService, IUserService
     {
       requestBuilder.SetHeaders(claimsPrincipal.GenerateHeaders());
     }
-    var response = await new HttpClient().SendAsync(requestBuilder.Build());
+    var response = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
   }
 
   public async Task<IEnumerable<TableauDeBordUserData>> GetTableauDeBordByUser(string userIdentifiant, string idAgence, ClaimsPrincipal? claimsPrincipal = null)
@@ -99,7 +98,7 @@ public class GestionUserService : ReadService, IUserService
       requestBuilder.SetHeaders(claimsPrincipal.GenerateHeaders());
     }
     var request = await requestBuilder.Build();
-    var result = await new HttpClient().SendAsync(request);
+    var result = await _httpClient.SendAsync(request).EnsureCode200();
     return await result.ReadJsonContent<IEnumerable<TableauDeBordUserData>>();
   }
 

@@ -1,6 +1,6 @@
 /*
  * Gives the derived services one shared way to fetch a list: the filter is sent as a JSON POST
- * body, and the response is parsed as a List of T.
+ * body, and the response is parsed as a List of T; a status outside 2xx throws NotCode200Exception.
  */
 using Dravotra.Abstractions.Extents;
 using Hydra.Http.Body;
@@ -29,6 +29,6 @@ public abstract partial class ReadService
             builder.SetHeaders(claimsPrincipal.GenerateHeaders());
         }
 
-        return await (await httpClient.SendAsync(builder.Build())).ReadJsonContent<List<T>>();
+        return await (await httpClient.SendAsync(builder.Build()).EnsureCode200()).ReadJsonContent<List<T>>();
     }
 }

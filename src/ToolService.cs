@@ -3,6 +3,7 @@
  * list in memory. GetInfoTool loads that list on first use, then filters the cache by tool and
  * branch.
  */
+using Dravotra.Abstractions.Extents;
 using Dravotra.Communs.Abstractions.IServices;
 using Dravotra.Communs.Models.Dto.InfoTools;
 using Dravotra.Utilisateurs.Models.Entities;
@@ -47,7 +48,7 @@ public class ToolService: IToolService
   {
     var uri = UriExtent.Combine(GetBasePathController(), false, "GetInfoTools");
     var request = await RequestBuilder.Create().SetUrl(uri).SetMethod(HttpMethod.Get).Build();
-    var response = await _httpClient.SendAsync(request);
+    var response = await _httpClient.SendAsync(request).EnsureCode200();
     return _toolInfos = await response.ReadJsonContent<IEnumerable<ToolInfoData>>(default);
   }
 

@@ -25,6 +25,7 @@ public class CommunAndToolTests(ServerFixture server)
     {
         var found = await _commun.ReadPostes(new PosteFilter());
         Assert.Equal(["Comptable", "Chef"], found.Select(p => p.Libelle));
+        await server.AssertRefused(() => _commun.ReadPostes(new PosteFilter()));
     }
 
     [Fact]
@@ -40,6 +41,7 @@ public class CommunAndToolTests(ServerFixture server)
         var tools = await new ToolService(server.Navigation, server.HttpClient).GetInfoTools();
         Assert.Contains(tools, t => t.Tool == EDravotraTool.Utilisateurs && t.IdAgence == "a1" && t.Url == "http://u/a1");
         Assert.Equal("/Server/Commun/GetInfoTools", server.LastRequest.Path);
+        await server.AssertRefused(() => new ToolService(server.Navigation, server.HttpClient).GetInfoTools());
     }
 
     [Fact]
@@ -81,6 +83,7 @@ public class CommunAndToolTests(ServerFixture server)
         var infoTools = new GestionInfoToolService(server.Navigation, server.HttpClient);
         await infoTools.ToggleEtat(true, "i3", "a3");
         Assert.Contains(await infoTools.GetLogoutUrls(), t => t.LogoutUrl == "http://c3/out");
+        await server.AssertRefused(() => infoTools.ToggleEtat(false, "i3", "a3"));
     }
 
     [Fact]
@@ -99,5 +102,6 @@ public class CommunAndToolTests(ServerFixture server)
         var page = await infoTools.GetApiPanigationContainer(new GestionInfoToolFilterData { IdAgence = "a4" });
         Assert.Equal("Renamed", Assert.Single(page.Items).Libelle);
         Assert.Contains(await infoTools.GetLogoutUrls(), t => t.LogoutUrl == "http://c4/bye");
+        await server.AssertRefused(() => infoTools.UpdateInfoTool(new GestionInfoToolData { Id = "i4", Libelle = "Refused" }));
     }
 }

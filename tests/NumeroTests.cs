@@ -87,6 +87,7 @@ public class NumeroTests(ServerFixture server)
         var page = await _affaires.GetApiPanigationContainer(new GestionNumeroAffaireFilterData { IdAgence = "a1", Page = 2, PageSize = 1 });
         Assert.Equal(2, page.TotalCount);
         Assert.Equal("na2", Assert.Single(page.Items).Id);
+        await server.AssertRefused(() => _affaires.GetApiPanigationContainer(new GestionNumeroAffaireFilterData { IdAgence = "a1" }));
     }
 
     [Fact]
@@ -94,6 +95,7 @@ public class NumeroTests(ServerFixture server)
     {
         var found = await _affaires.GetServiceSelectDatasByAgence("a1");
         Assert.Equal([("s1", "Travaux"), ("s2", "Etudes")], found.Select(s => (s.Value, s.Text)));
+        await server.AssertRefused(() => _affaires.GetServiceSelectDatasByAgence("a1"));
     }
 
     [Fact]
@@ -101,6 +103,7 @@ public class NumeroTests(ServerFixture server)
     {
         var found = await _affaires.GetTdbSelectDatasByAgence("a1");
         Assert.Equal([("t1", "Chantiers"), ("t2", "Bureau")], found.Select(s => (s.Value, s.Text)));
+        await server.AssertRefused(() => _affaires.GetTdbSelectDatasByAgence("a1"));
     }
 
     [Fact]
@@ -115,14 +118,16 @@ public class NumeroTests(ServerFixture server)
     {
         var affaire = await _affaires.GetNumeroAffaireEditData("na1");
         Assert.Equal(("AFF-1", "t1"), (affaire.Libelle, affaire.IdTdb));
+        await server.AssertRefused(() => _affaires.GetNumeroAffaireEditData("na1"));
     }
 
     [Fact]
-    public async Task AddOrUpdateNumeroAffaire_stores_the_affaire_and_answers_success()
+    public async Task AddOrUpdateNumeroAffaire_stores_the_affaire_and_answers_success_only_when_the_server_takes_it()
     {
         var result = await _affaires.AddOrUpdateNumeroAffaire(new EditNumeroAffaireData { Id = "na8", Libelle = "AFF-8", IdAgence = "a2" });
         Assert.True(result.IsSuccess);
         Assert.Equal("AFF-8", (await _affaires.GetNumeroAffaireEditData("na8")).Libelle);
+        await server.AssertRefused(() => _affaires.AddOrUpdateNumeroAffaire(new EditNumeroAffaireData { Id = "na8", Libelle = "AFF-9" }));
     }
 
     [Fact]
@@ -130,6 +135,7 @@ public class NumeroTests(ServerFixture server)
     {
         await _affaires.AddExternalNumeroAffaire(new EditNumeroAffaireData { Libelle = "EXT-1", IdAgence = "a6" });
         Assert.Equal("EXT-1", Assert.Single(await _affaires.ReadNumeroAffaires(new NumeroAffaireFilter { IdAgence = "a6" })).Libelle);
+        await server.AssertRefused(() => _affaires.AddExternalNumeroAffaire(new EditNumeroAffaireData { Libelle = "EXT-2", IdAgence = "a6" }));
     }
 
     [Fact]
@@ -137,5 +143,6 @@ public class NumeroTests(ServerFixture server)
     {
         await _affaires.DeleteNumeroAffaire("na3");
         Assert.Empty(await _affaires.ReadNumeroAffaires(new NumeroAffaireFilter { IdAgence = "a3" }));
+        await server.AssertRefused(() => _affaires.DeleteNumeroAffaire("na1"));
     }
 }

@@ -1,12 +1,15 @@
 /*
  * Starts the server stand-in in this process on a free loopback port, with the tests' own records,
- * and points the library at it as a host would. It records each request the server receives.
+ * and points the library at it as a host would. It records each request the server receives, and
+ * can have the server refuse one with an error status.
  */
 using System.Security.Claims;
+using Dravotra.Abstractions.Exceptions;
 using Dravotra.Communs.Front;
 using Dravotra.Server.Stub;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Http;
 
 namespace Dravotra.Communs.Front.Tests;
 
@@ -16,6 +19,7 @@ public sealed class ServerFixture : IAsyncLifetime
 {
     private WebApplication? _server;
     private readonly List<ReceivedRequest> _requests = new();
+    private string? _refusal;
 
     public HttpClient HttpClient { get; } = new();
 
@@ -30,6 +34,12 @@ public sealed class ServerFixture : IAsyncLifetime
         {
             lock (_requests)
                 _requests.Add(new(context.Request.Method, context.Request.Path, context.Request.QueryString.Value ?? "", context.Request.Headers["token"].ToString()));
+            if (Interlocked.Exchange(ref _refusal, null) is { } refusal)
+            {
+                context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                await context.Response.WriteAsync(refusal);
+                return;
+            }
             await next();
         });
         await _server.StartAsync();
@@ -52,6 +62,23 @@ public sealed class ServerFixture : IAsyncLifetime
     public ReceivedRequest LastRequest
     {
         get { lock (_requests) return _requests[^1]; }
+    }
+
+    /// <summary>
+    /// Has the server refuse the call's request with 400 and a message, and checks that the call
+    /// throws NotCode200Exception with that message rather than taking the refusal as an answer.
+    /// </summary>
+    public async Task AssertRefused(Func<Task> call)
+    {
+        _refusal = "Refusé par le serveur.";
+        try
+        {
+            Assert.Equal("Refusé par le serveur.", (await Assert.ThrowsAsync<NotCode200Exception>(call)).Message);
+        }
+        finally
+        {
+            _refusal = null;
+        }
     }
 
     public static ClaimsPrincipal Principal(params string[] roles) =>

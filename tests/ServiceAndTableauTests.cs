@@ -15,6 +15,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         await _services.AddOrUpdateService(new ServiceFormData { Id = "s6", Libelle = "Neuf", IdAgence = "a6", Etat = true });
         Assert.Equal("Neuf", Assert.Single(await _services.ReadServices(new ServiceFilter { IdAgence = "a6" })).Libelle);
+        await server.AssertRefused(() => _services.AddOrUpdateService(new ServiceFormData { Id = "s6", Libelle = "Refusé" }));
     }
 
     [Fact]
@@ -22,6 +23,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         await _services.DeleteService("s7");
         Assert.Empty(await _services.ReadServices(new ServiceFilter { IdAgence = "a7" }));
+        await server.AssertRefused(() => _services.DeleteService("s1"));
     }
 
     [Fact]
@@ -29,6 +31,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         var info = await _services.GetMontantDelegationInfo("t1");
         Assert.Equal(("t1", 1500m), (info.IdTdb, info.MontantDelegation));
+        await server.AssertRefused(() => _services.GetMontantDelegationInfo("t1"));
     }
 
     [Fact]
@@ -36,12 +39,14 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         var found = await _services.GetUserByAgence("a1");
         Assert.Equal([("u1", "Alice"), ("u2", "Bruno")], found.Select(u => (u.Value, u.Text)));
+        await server.AssertRefused(() => _services.GetUserByAgence("a1"));
     }
 
     [Fact]
     public async Task GetUserByService_lists_the_services_users()
     {
         Assert.Equal("u2", Assert.Single(await _services.GetUserByService("s2", "a1")).Value);
+        await server.AssertRefused(() => _services.GetUserByService("s2", "a1"));
     }
 
     [Fact]
@@ -56,6 +61,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         var info = await _services.GetCheckInfoDisabled("s1", "a1");
         Assert.Equal(("s1", 1), (info.IdService, info.NbTableauxDeBord));
+        await server.AssertRefused(() => _services.GetCheckInfoDisabled("s1", "a1"));
     }
 
     [Fact]
@@ -63,6 +69,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         await _services.ToggleEtat(false, "s5", "a5");
         Assert.False(Assert.Single(await _services.ReadServices(new ServiceFilter { IdAgence = "a5" })).Etat);
+        await server.AssertRefused(() => _services.ToggleEtat(true, "s5", "a5"));
     }
 
     [Fact]
@@ -72,6 +79,7 @@ public class ServiceAndTableauTests(ServerFixture server)
         var tableau = Assert.Single(await _tableaux.ReadTableauxDeBord(new TableauDeBordFilter { IdAgence = "a8" }));
         Assert.Equal(("Neuf", 12.5m), (tableau.Libelle, tableau.MontantDelegation));
         Assert.NotEmpty(tableau.Id);
+        await server.AssertRefused(() => _tableaux.AddOrUpdateTableauDeBord(new TableauDeBordFormData { Libelle = "Refusé", IdAgence = "a8" }));
     }
 
     [Fact]
@@ -79,6 +87,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         await _tableaux.DeleteTableauDeBord("t4");
         Assert.Empty(await _tableaux.ReadTableauxDeBord(new TableauDeBordFilter { IdAgence = "a4" }));
+        await server.AssertRefused(() => _tableaux.DeleteTableauDeBord("t1"));
     }
 
     [Fact]
@@ -86,6 +95,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         var info = await _tableaux.GetCheckToggleInfo("t1", "a1");
         Assert.Equal(("t1", 2), (info.IdTdb, info.NbNumerosAffaire));
+        await server.AssertRefused(() => _tableaux.GetCheckToggleInfo("t1", "a1"));
     }
 
     [Fact]
@@ -94,6 +104,7 @@ public class ServiceAndTableauTests(ServerFixture server)
         var found = await _tableaux.GetManagerSelectDatasByService("s1", "a1");
         Assert.Equal("Alice", Assert.Single(found).Text);
         Assert.Contains("tdbId=", server.LastRequest.Query);
+        await server.AssertRefused(() => _tableaux.GetManagerSelectDatasByService("s1", "a1"));
     }
 
     [Fact]
@@ -101,6 +112,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         var found = await _tableaux.GetServiceSelectDatasByAgence("a1");
         Assert.Equal([("s1", "Travaux"), ("s2", "Etudes")], found.Select(s => (s.Value, s.Text)));
+        await server.AssertRefused(() => _tableaux.GetServiceSelectDatasByAgence("a1"));
     }
 
     [Fact]
@@ -108,6 +120,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         var found = await _tableaux.GetTdbReferentSelectDatasByService("s2", "t2", "a1");
         Assert.Equal("u2", Assert.Single(found).Value);
+        await server.AssertRefused(() => _tableaux.GetTdbReferentSelectDatasByService("s2", "t2", "a1"));
     }
 
     [Fact]
@@ -122,6 +135,7 @@ public class ServiceAndTableauTests(ServerFixture server)
     {
         await _tableaux.ToggleEtat(false, "t3", "a3");
         Assert.False(Assert.Single(await _tableaux.ReadTableauxDeBord(new TableauDeBordFilter { IdAgence = "a3" })).Etat);
+        await server.AssertRefused(() => _tableaux.ToggleEtat(true, "t3", "a3"));
     }
 
     [Fact]

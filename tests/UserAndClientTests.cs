@@ -32,6 +32,7 @@ public class UserAndClientTests(ServerFixture server)
         await _users.UpdateUserRole("u3", new AdminRole());
         var user = Assert.Single(await _users.ReadUsers(new UserFilter { IdAgence = "a3" }));
         Assert.Equal(("Admin", "admin-a3"), (user.Fullname, user.ResourceValue));
+        await server.AssertRefused(() => _users.UpdateUserRole("u3", new AdminRole()));
     }
 
     [Fact]
@@ -39,6 +40,7 @@ public class UserAndClientTests(ServerFixture server)
     {
         await _users.UpdateUserPhoneNumber("u3", "0600000000", "a3");
         Assert.Equal("0600000000", Assert.Single(await _users.ReadUsers(new UserFilter { IdAgence = "a3" })).PhoneNumber);
+        await server.AssertRefused(() => _users.UpdateUserPhoneNumber("u3", "0600000000", "a3"));
     }
 
     [Fact]
@@ -47,6 +49,7 @@ public class UserAndClientTests(ServerFixture server)
         var found = await _users.GetTableauDeBordByUser("u2", "a1");
         Assert.Equal(["t1", "t2"], found.Select(t => t.IdTdb));
         Assert.Equal("Chantiers", found.First().Libelle);
+        await server.AssertRefused(() => _users.GetTableauDeBordByUser("u2", "a1"));
     }
 
     [Fact]
@@ -55,6 +58,7 @@ public class UserAndClientTests(ServerFixture server)
         await _clients.AddOrUpdateClient(new EditClientData { Id = "c9", Libelle = "Gare" }, "a2");
         var client = await _clients.GetClient("c9", "a2");
         Assert.Equal(("Gare", "a2"), (client.Libelle, client.IdAgence));
+        await server.AssertRefused(() => _clients.AddOrUpdateClient(new EditClientData { Id = "c9", Libelle = "Gare" }, "a2"));
     }
 
     [Fact]
@@ -62,6 +66,7 @@ public class UserAndClientTests(ServerFixture server)
     {
         await _clients.DeleteClient("c3", "a3");
         Assert.Empty(await _clients.ReadClients(new ClientFilter { IdAgence = "a3" }));
+        await server.AssertRefused(() => _clients.DeleteClient("c1", "a1"));
     }
 
     [Fact]
