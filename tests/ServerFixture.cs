@@ -70,10 +70,11 @@ public sealed class ServerFixture : IAsyncLifetime
     /// </summary>
     public async Task AssertRefused(Func<Task> call)
     {
-        _refusal = "Refusé par le serveur.";
+        const string refusal = "Refusé par le serveur.";
+        _refusal = refusal;
         try
         {
-            Assert.Equal("Refusé par le serveur.", (await Assert.ThrowsAsync<NotCode200Exception>(call)).Message);
+            Assert.Equal(refusal, (await Assert.ThrowsAsync<NotCode200Exception>(call)).Message);
         }
         finally
         {
