@@ -15,7 +15,6 @@ using Hydra.Http.Extents;
 using Hydra.Uri.Extents;
 using System.Net.Http;
 using System.Security.Claims;
-using JsonBody = Hydra.Http.Body.JsonBody;
 
 namespace Dravotra.Communs.Front.Services;
 
@@ -69,7 +68,7 @@ public class GestionClientService : ReadService, IGestionClientService
         RequestBuilder builder = RequestBuilder.Create()
             .SetUrl(uri)
             .SetMethod(HttpMethod.Delete)
-            .SetUrlParameters(urlParameters);;
+            .SetUrlParameters(urlParameters);
 
         _ = await _httpClient.SendAsync(builder.Build()).EnsureCode200();
     }

@@ -18,7 +18,6 @@ using Hydra.Uri.Extents;
 using Microsoft.AspNetCore.Components;
 using System.Net.Http;
 using System.Security.Claims;
-using JsonBody = Hydra.Http.Body.JsonBody;
 
 namespace Dravotra.Communs.Front.Services;
 
@@ -115,7 +114,7 @@ public class GestionInfoToolService : IGestionInfoToolService
     /// </summary>
     private Uri GetBasePathController()
     {
-        return new Uri(_navigationManager!.BaseUri).Combine("Server", "GestionInfoTool");
+        return new Uri(_navigationManager.BaseUri).Combine("Server", "GestionInfoTool");
     }
 
 }

@@ -25,28 +25,25 @@ namespace Dravotra.Communs.Front.Services
 		public async Task<ApiPaginationContainer<GestionNumeroCompteViewModel>> GetApiPanigationContainer(GestionNumeroCompteFilterData filter, ClaimsPrincipal? claimsPrincipal = null)
         {
 			// The filter is sent as the JSON body of a POST, with no query parameters.
-			var result = await new WebServiceRequestSender<ApiPaginationContainer<GestionNumeroCompteViewModel>>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetApiPanigationContainer").ToString(), HttpMethod.Post, null).SendRequestWithJsonBody(filter);
-			return result;
+			return await new WebServiceRequestSender<ApiPaginationContainer<GestionNumeroCompteViewModel>>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetApiPanigationContainer").ToString(), HttpMethod.Post, null).SendRequestWithJsonBody(filter);
         }
 
         public async Task<IEnumerable<SelectData<string>>> GetServiceSelectDatasByAgence(string agenceId)
 		{
             // The dictionary key "agenceId" is the parameter name sent, so it must keep that
             // spelling.
-            var result = await new WebServiceRequestSender<IEnumerable<SelectData<string>>>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetServiceSelectDatasByAgence").ToString(), HttpMethod.Post, new Dictionary<string, object>()
+            return await new WebServiceRequestSender<IEnumerable<SelectData<string>>>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetServiceSelectDatasByAgence").ToString(), HttpMethod.Post, new Dictionary<string, object>()
             {
                 { "agenceId" , agenceId}
             }).SendRequest();
-            return result;
 		}
 
         public async Task<IEnumerable<SelectData<string>>> GetTdbSelectDatasByAgence(string agenceId)
         {
-            var result = await new WebServiceRequestSender<IEnumerable<SelectData<string>>>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetTdbSelectDatasByAgence").ToString(), HttpMethod.Post, new Dictionary<string, object>()
+            return await new WebServiceRequestSender<IEnumerable<SelectData<string>>>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetTdbSelectDatasByAgence").ToString(), HttpMethod.Post, new Dictionary<string, object>()
             {
                 { "agenceId" , agenceId}
             }).SendRequest();
-            return result;
         }
 
         public async Task<List<NumeroDeCompteReadData>> ReadNumeroComptes(NumeroDeCompteFilter filter, ClaimsPrincipal? claimsPrincipal = null)
@@ -68,17 +65,15 @@ namespace Dravotra.Communs.Front.Services
                 webServiceRequestSender.Headers["token"] = claimsPrincipal.FindFirst(c => c.Type == ClaimTypes.NameIdentifier)?.Value;
             }
 
-            var result = await webServiceRequestSender.SendRequestWithJsonBody(filter);
-            return result;
+            return await webServiceRequestSender.SendRequestWithJsonBody(filter);
         }
         public async Task<EditNumeroCompteData> GetNumeroCompteEditData(string idNumeroDeCompte, ClaimsPrincipal? claimsPrincipal = null)
         {
             // The id travels as a GET parameter named "idNumeroDeCompte".
-            var result = await new WebServiceRequestSender<EditNumeroCompteData>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetNumeroCompteEditData").ToString(), HttpMethod.Get, new Dictionary<string, object>()
+            return await new WebServiceRequestSender<EditNumeroCompteData>(new Uri(DravotraCommunsConfig.ServerBaseUri).Combine("Server", "GestionNumeroCompte", "GetNumeroCompteEditData").ToString(), HttpMethod.Get, new Dictionary<string, object>()
             {
                 { "idNumeroDeCompte" , idNumeroDeCompte}
             }).SendRequest();
-            return result;
         }
 
         public async Task AddOrUpdateNumeroDeCompte(EditNumeroCompteData data, ClaimsPrincipal? claimsPrincipal = null)

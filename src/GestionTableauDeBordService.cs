@@ -39,7 +39,7 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
     IBody body = new JsonBody() { Data = data };
 
     var request = RequestBuilder.Create().SetBody(body).SetMethod(HttpMethod.Post).SetUrl(uri);
-    await _httpClient.SendAsync(request.Build(), default).EnsureCode200();
+    await _httpClient.SendAsync(request.Build()).EnsureCode200();
   }
 
   public async Task DeleteTableauDeBord(string idTableauDeBord, ClaimsPrincipal? claimsPrincipal = null)

@@ -55,7 +55,7 @@ public class GestionUserService : ReadService, IUserService
     {
       requestBuilder.SetHeaders(claimsPrincipal.GenerateHeaders());
     }
-    var response = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
+    await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
   }
 
   public async Task UpdateUserPhoneNumber(string identifiant, string phoneNumber, string agenceId, ClaimsPrincipal? claimsPrincipal = null)
@@ -76,7 +76,7 @@ public class GestionUserService : ReadService, IUserService
     {
       requestBuilder.SetHeaders(claimsPrincipal.GenerateHeaders());
     }
-    var response = await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
+    await _httpClient.SendAsync(requestBuilder.Build()).EnsureCode200();
   }
 
   public async Task<IEnumerable<TableauDeBordUserData>> GetTableauDeBordByUser(string userIdentifiant, string idAgence, ClaimsPrincipal? claimsPrincipal = null)

@@ -49,7 +49,7 @@ public class ToolService: IToolService
     var uri = UriExtent.Combine(GetBasePathController(), false, "GetInfoTools");
     var request = await RequestBuilder.Create().SetUrl(uri).SetMethod(HttpMethod.Get).Build();
     var response = await _httpClient.SendAsync(request).EnsureCode200();
-    return _toolInfos = await response.ReadJsonContent<IEnumerable<ToolInfoData>>(default);
+    return _toolInfos = await response.ReadJsonContent<IEnumerable<ToolInfoData>>();
   }
 
   private Uri GetBasePathController()
