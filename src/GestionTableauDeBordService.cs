@@ -48,12 +48,12 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
 
     // nameof turns the parameter name into the query key, so renaming idTableauDeBord also renames
     // what the server receives.
-    var dic = new Dictionary<string, object>
+    var urlParameters = new Dictionary<string, object>
     {
       { nameof(idTableauDeBord), idTableauDeBord }
     };
 
-    var request = RequestBuilder.Create().SetMethod(HttpMethod.Delete).SetUrl(uri).AddUrlParameters(dic);
+    var request = RequestBuilder.Create().SetMethod(HttpMethod.Delete).SetUrl(uri).AddUrlParameters(urlParameters);
     await _httpClient.SendAsync(request.Build()).EnsureCode200();
   }
 
@@ -77,14 +77,14 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
 
     // A null tdbId is sent as an empty value, so all three keys are always present in the query
     // string.
-    var dic = new Dictionary<string, object>()
+    var urlParameters = new Dictionary<string, object>()
     {
       { nameof(serviceId), serviceId },
       { nameof(agenceId), agenceId },
       { nameof(tdbId), tdbId ?? ""},
     };
 
-    var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(dic);
+    var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(urlParameters);
     var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<IEnumerable<SelectData<string>>>();
   }
@@ -98,12 +98,12 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
 
     var uri = UriExtent.Combine(GetBasePathController(), false, "GetServiceSelectDatasByAgence");
 
-    var dic = new Dictionary<string, object>()
+    var urlParameters = new Dictionary<string, object>()
     {
       { nameof(agenceId), agenceId }
     };
 
-    var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(dic);
+    var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(urlParameters);
     var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<IEnumerable<SelectData<string>>>();
   }
@@ -119,14 +119,14 @@ public class GestionTableauDeBordService : ReadService, ITableauDeBordService
 
     var uri = UriExtent.Combine(GetBasePathController(), false, "GetTdbReferentSelectDatasByService");
 
-    var dic = new Dictionary<string, object>()
+    var urlParameters = new Dictionary<string, object>()
     {
       { nameof(serviceId), serviceId },
       { nameof(agenceId), agenceId },
       { nameof(tdbId), tdbId ?? ""},
     };
 
-    var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(dic);
+    var request = RequestBuilder.Create().SetMethod(HttpMethod.Get).SetUrl(uri).AddUrlParameters(urlParameters);
     var response = await _httpClient.SendAsync(request.Build()).EnsureCode200();
     return await response.ReadJsonContent<IEnumerable<SelectData<string>>>();
   }
